@@ -48,7 +48,13 @@ public class LogitScript : MonoBehaviour
     }
 
 
+    // The context menu calls methods with no arguments.
     [ContextMenu("Increase Score")]
+    public void addScore()
+    {
+        addScore(1);
+    }
+
     public void addScore(int scoreToAdd)
     {
         playerScore = playerScore + scoreToAdd;
