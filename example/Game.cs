@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Game
 {
-    public static LogitScript logic;
+    public static LogicScript logic;
     public static LeafScript leaf;
     public static AudioSource pointSound;
     public static Renderer background;
@@ -27,7 +27,7 @@ public static class Game
     public static void build()
     {
         var logicObject = new GameObject("Logic") { tag = "Logic" };
-        logic = logicObject.AddComponent<LogitScript>();
+        logic = logicObject.AddComponent<LogicScript>();
         logic.scoreText = text("Score", "0");
         logic.finalScore = text("Final Score", "");
         logic.startScreen = new GameObject("Start Screen");

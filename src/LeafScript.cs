@@ -9,7 +9,7 @@ public class LeafScript : MonoBehaviour
 {
     public Rigidbody2D myRigidBody;
     public float flyUpForce = 2.5f;
-    public LogitScript logic;
+    public LogicScript logic;
     public AudioSource jumpSound;
     public Animator animator;
     public bool leafAlive = false;
@@ -20,8 +20,8 @@ public class LeafScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Needs exactly one object tagged "Logic" that carries LogitScript, or this line throws.
-        logic=GameObject.FindGameObjectWithTag("Logic").GetComponent<LogitScript>();
+        // Needs exactly one object tagged "Logic" that carries LogicScript, or this line throws.
+        logic=GameObject.FindGameObjectWithTag("Logic").GetComponent<LogicScript>();
 
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PipeMiddleScript : MonoBehaviour
 {
-    public LogitScript logic;
+    public LogicScript logic;
     public LeafScript leaf;
     public AudioSource pointSound;
     public AudioClip pointSoundClip;
@@ -13,7 +13,7 @@ public class PipeMiddleScript : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        logic=GameObject.FindGameObjectWithTag("Logic").GetComponent<LogitScript>();
+        logic=GameObject.FindGameObjectWithTag("Logic").GetComponent<LogicScript>();
         leaf=GameObject.FindGameObjectWithTag("Player").GetComponent<LeafScript>();
         if (pointSound == null)
         {

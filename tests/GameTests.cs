@@ -9,7 +9,7 @@ using Xunit;
 public class GameTests
 {
     static LeafScript leaf => Game.leaf;
-    static LogitScript logic => Game.logic;
+    static LogicScript logic => Game.logic;
     static GameObject[] logs => GameObject.FindGameObjectsWithTag("Log");
 
     public GameTests() => Game.load();

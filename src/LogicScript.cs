@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Owns the score, the screens and the run state; the leaf stays frozen until startGame is called.
 /// </summary>
-public class LogitScript : MonoBehaviour
+public class LogicScript : MonoBehaviour
 {
     public int playerScore;
     public Text scoreText;
